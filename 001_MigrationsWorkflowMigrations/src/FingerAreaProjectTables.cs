@@ -1,4 +1,5 @@
 using System;
+using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;
 using Microsoft.EntityFrameworkCore.Metadata;
@@ -79,8 +80,6 @@ namespace Migrations.Workflow.Migrations
                    builder.HasIndex(new[] { "material_code_classification_id" });
                    builder.HasIndex(new[] { "latest_status_id" });
                    builder.HasIndex(new[] { "current_activity_id" });
-                   builder.HasIndex(new[] { "BackendJustificationRelationId" });
-                   builder.HasIndex(new[] { "BackendProcessStatusRelationId" });
                    builder.HasIndex(new[] { "buyer_id" });
                    builder.HasIndex(new[] { "factory_id" });
                    builder.HasIndex(new[] { "factory_site_id" });
@@ -478,29 +477,29 @@ namespace Migrations.Workflow.Migrations
 
             #region fat_finger_categories 表注释
             var RGN_fat_finger_categories_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON table fat_finger_categories is '采购件型号'");
-            RGN_fat_finger_categories_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_categories.FingerCategoryId is '采购件型号ID（主键）'");
-            RGN_fat_finger_categories_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_categories.Code is '采购件型号编码'");
-            RGN_fat_finger_categories_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_categories.Name is '采购件型号名称'");
-            RGN_fat_finger_categories_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_categories.Description is '采购件型号描述'");
-            RGN_fat_finger_categories_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_categories.ProductTypeId is '采购件型号'");
+            RGN_fat_finger_categories_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_categories.""FingerCategoryId"" is '采购件型号ID（主键）'");
+            RGN_fat_finger_categories_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_categories.""Code"" is '采购件型号编码'");
+            RGN_fat_finger_categories_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_categories.""Name"" is '采购件型号名称'");
+            RGN_fat_finger_categories_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_categories.""Description"" is '采购件型号描述'");
+            RGN_fat_finger_categories_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_categories.""ProductTypeId"" is '采购件型号'");
             #endregion fat_finger_categories 表注释
 
             #region fat_finger_category_project 表注释
             var RGN_fat_finger_category_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON table fat_finger_category_project is '关联采购件型号与采购件项目'");
-            RGN_fat_finger_category_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_category_project.FingerCategoryProjectId is '指纹品类项目表ID（主键）'");
-            RGN_fat_finger_category_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_category_project.Code is '指纹品类项目表编码'");
-            RGN_fat_finger_category_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_category_project.Name is '指纹品类项目表名称'");
-            RGN_fat_finger_category_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_category_project.Description is '指纹品类项目表描述'");
-            RGN_fat_finger_category_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_category_project.FatFingerCategoryId is '采购件-模块'");
-            RGN_fat_finger_category_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_category_project.FatFingerAreaProjectId is '采购件项目'");
+            RGN_fat_finger_category_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_category_project.""FingerCategoryProjectId"" is '指纹品类项目表ID（主键）'");
+            RGN_fat_finger_category_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_category_project.""Code"" is '指纹品类项目表编码'");
+            RGN_fat_finger_category_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_category_project.""Name"" is '指纹品类项目表名称'");
+            RGN_fat_finger_category_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_category_project.""Description"" is '指纹品类项目表描述'");
+            RGN_fat_finger_category_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_category_project.""FatFingerCategoryId"" is '采购件-模块'");
+            RGN_fat_finger_category_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_category_project.""FatFingerAreaProjectId"" is '采购件项目'");
             #endregion fat_finger_category_project 表注释
 
             #region fat_finger_category_project_node 表注释
             var RGN_fat_finger_category_project_node_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON table fat_finger_category_project_node is '关联采购件型号项目工艺路线和路线节点'");
-            RGN_fat_finger_category_project_node_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_category_project_node.FingerCategoryProjectNodeId is '指纹品类项目工艺路线节点表ID（主键）'");
-            RGN_fat_finger_category_project_node_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_category_project_node.Code is '指纹品类项目工艺路线节点表编码'");
-            RGN_fat_finger_category_project_node_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_category_project_node.Name is '指纹品类项目工艺路线节点表名称'");
-            RGN_fat_finger_category_project_node_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_category_project_node.Description is '指纹品类项目工艺路线节点表描述'");
+            RGN_fat_finger_category_project_node_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_category_project_node.""FingerCategoryProjectNodeId"" is '指纹品类项目工艺路线节点表ID（主键）'");
+            RGN_fat_finger_category_project_node_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_category_project_node.""Code"" is '指纹品类项目工艺路线节点表编码'");
+            RGN_fat_finger_category_project_node_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_category_project_node.""Name"" is '指纹品类项目工艺路线节点表名称'");
+            RGN_fat_finger_category_project_node_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_category_project_node.""Description"" is '指纹品类项目工艺路线节点表描述'");
             #endregion fat_finger_category_project_node 表注释
 
             #region fat_job_title 表注释
@@ -577,12 +576,12 @@ namespace Migrations.Workflow.Migrations
             RGN_fat_finger_area_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_area_project.buyer_id is '采购员ID'");
             RGN_fat_finger_area_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_area_project.product_type_stakeholder_type is '产品型号的干系人类型'");
             RGN_fat_finger_area_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_area_project.current_activity_id is '当前正在进行的活动节点ID'");
-            RGN_fat_finger_area_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_area_project.FactoryId is '基础工厂表id'");
-            RGN_fat_finger_area_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_area_project.ERPInquiryFormCode is 'ERP询价单编码'");
-            RGN_fat_finger_area_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_area_project.ERPInquiryFormName is 'ERP询价单描述'");
-            RGN_fat_finger_area_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_area_project.ERPInquiryFormLink is 'ERP询价单链接'");
-            RGN_fat_finger_area_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_area_project.ERPInquiryFormState is 'ERP询价单状态'");
-            RGN_fat_finger_area_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_area_project.ERPInquiryFormOldState is 'ERP询价单旧状态'");
+            RGN_fat_finger_area_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_area_project.""FactoryId"" is '基础工厂表id'");
+            RGN_fat_finger_area_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_area_project.""ERPInquiryFormCode"" is 'ERP询价单编码'");
+            RGN_fat_finger_area_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_area_project.""ERPInquiryFormName"" is 'ERP询价单描述'");
+            RGN_fat_finger_area_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_area_project.""ERPInquiryFormLink"" is 'ERP询价单链接'");
+            RGN_fat_finger_area_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_area_project.""ERPInquiryFormState"" is 'ERP询价单状态'");
+            RGN_fat_finger_area_project_AddComment_SqlQuery = migrationBuilder.Sql($@"Comment ON column fat_finger_area_project.""ERPInquiryFormOldState"" is 'ERP询价单旧状态'");
 
 
 

@@ -10,5 +10,12 @@ namespace Migrations.Workflow.Migrations
     [Migration("20230731122602_updateJobOfferRequest")]
     public partial class updateJobOfferRequest : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+        }
+
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+        }
     }
 }

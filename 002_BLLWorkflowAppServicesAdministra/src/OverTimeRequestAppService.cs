@@ -1,9 +1,12 @@
 using Dapper;
 using DAL.Workflow;
+using DAL.Workflow.ApplicationContext;
+using DAL.Workflow.Repositories.IRepositories;
 using BLL.Workflow._IAppServices;
 using BLL.Workflow._IAppServices.AdministrativeRequests;
+using Models.Workflow.AdministrativeRequests;
 using Models.Workflow.AdministrativeRequests.Dto;
-using SST.ExtensionMethods.DataBase;
+using Microsoft.EntityFrameworkCore;
 using SST.ExtensionMethods.Paging;
 using System;
 using System.Data;
@@ -18,6 +21,16 @@ namespace BLL.Workflow.AppServices.AdministrativeRequests
 {
     public partial class OverTimeRequestAppService : WFCommonRequestFunctions, IOverTimeRequestAppService, ILogData, ISendMailData
     {
+        private readonly IOverTimeRequestRepository _overTimeRequestRepository;
+        private readonly IQueryable<Request> request;
+
+        public OverTimeRequestAppService(WorkflowContext context, IOverTimeRequestRepository overTimeRequestRepository, int userId, string userLang)
+            : base(context, userId, userLang)
+        {
+            _overTimeRequestRepository = overTimeRequestRepository;
+            request = context.Requests;
+        }
+
         /// <summary>
         /// Builds one page of overtime requests for the grid from the search criteria, which also
         /// supply paging and sort. The projection stays in the query, so it is translated to SQL

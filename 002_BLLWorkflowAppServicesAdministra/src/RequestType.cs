@@ -1,0 +1,9 @@
+namespace Models.Workflow.AdministrativeRequests
+{
+    public class RequestType
+    {
+        public int RequestTypeId { get; set; }
+
+        public string RequestTypeName { get; set; }
+    }
+}

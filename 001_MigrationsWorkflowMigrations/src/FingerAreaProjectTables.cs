@@ -708,8 +708,8 @@ $$ LANGUAGE plpgsql;");
             // Sunday (DOW 0) with day_of_week 0 gives -1 and lands 8 days ahead. Monthly (4): the
             // start of the next month plus (day_of_week - 1) days. From the 15th with day_of_week
             // 10, the result is the 10th of the next month; a value past the month's length spills
-            // into the month after. If no schedule has p_schedule_id, every variable stays null
-            // and the result is null, which the caller's filter treats as due.
+            // into the month after. If no schedule has p_schedule_id, every variable stays null;
+            // CASE on a null frequency takes the ELSE branch, so the result is p_current_date.
             var RGN_function_SqlQuery= migrationBuilder.Sql(@"
 CREATE OR REPLACE FUNCTION calculate_next_notification_date(
     p_schedule_id UUID,

@@ -59,7 +59,7 @@ namespace Workflow.Tests
         }
 
         [Fact]
-        public void RevertingFingerAreaProjectTablesDropsItsTablesAndKeepsUpdateJobOfferRequest()
+        public void RevertingToUpdateJobOfferRequestDropsTheTablesOfTheLaterMigrations()
         {
             var connectionString = TestDatabase.CreateMigrated("workflow_revert");
             using (var context = TestDatabase.Context(connectionString))
@@ -70,6 +70,7 @@ namespace Workflow.Tests
 
             using var connection = new NpgsqlConnection(connectionString);
             Assert.Equal(new[] { "fat_product_types" }, TablesLike(connection, "fat\\_%"));
+            Assert.Empty(TablesLike(connection, "Request%"));
         }
     }
 }

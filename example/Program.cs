@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using BLL.Workflow.AppServices.AdministrativeRequests;
 using DAL.Workflow.ApplicationContext;
 using DAL.Workflow.Repositories;
-using Microsoft.EntityFrameworkCore;
 using Models.Workflow.AdministrativeRequests.Dto;
 using Models.Workflow.AdministrativeRequests.Dto.OverTimeRequest;
 using SST.ExtensionMethods.Paging;
@@ -18,10 +17,7 @@ namespace Example
     {
         public static async Task Main(string[] args)
         {
-            var options = new DbContextOptionsBuilder<WorkflowContext>()
-                .UseNpgsql(Environment.GetEnvironmentVariable("WORKFLOW_CONNECTION"))
-                .Options;
-            using var context = new WorkflowContext(options);
+            using var context = new WorkflowContextFactory().CreateDbContext(args);
             var service = new OverTimeRequestAppService(context, new OverTimeRequestRepository(context), int.Parse(args[0]), args[1]);
 
             Print("GetAllForGridAsync (stored functions)", await service.GetAllForGridAsync(new PagingRequestModel<OverTimeRequestViewModel>

@@ -44,7 +44,8 @@ namespace Workflow.Tests
                 }
 
                 // 2025-04-23 is a Wednesday.
-                Assert.Equal(new DateTime(2025, 4, 27, 8, 30, 0), Next(3, 1, "2025-04-23 10:00+00"));
+                Assert.Equal(new DateTime(2025, 4, 28, 8, 30, 0), Next(3, 1, "2025-04-23 10:00+00"));
+                Assert.Equal(new DateTime(2025, 5, 4, 8, 30, 0), Next(3, 0, "2025-04-27 10:00+00"));
                 Assert.Equal(new DateTime(2025, 5, 10, 8, 30, 0), Next(4, 10, "2025-04-15 10:00+00"));
                 Assert.Equal(new DateTime(2025, 4, 24, 8, 30, 0), Next(2, null, "2025-04-23 10:00+00"));
                 Assert.Equal(new DateTime(2025, 4, 23, 10, 0, 0), Next(1, null, "2025-04-23 10:00+00"));
@@ -71,7 +72,8 @@ namespace Workflow.Tests
                           product_type_id, fat_project_phase_item_id, material_code_classification_id)
                       SELECT 'project ' || w, w, 0, 0, 0, 0, 0, 0, 0 FROM unnest(ARRAY[7, 7, 8, 9]) AS w RETURNING id").ToArray();
 
-                connection.Execute("SELECT process_workflow_notifications()");
+                // The second run finds nothing due: the immediate schedule was sent once already.
+                connection.Execute("SELECT process_workflow_notifications(); SELECT process_workflow_notifications()");
 
                 Assert.Equal(projects.Take(3).Select(p => p.ToString()),
                     connection.Query<string>("SELECT business_key FROM selvavio_notification_record ORDER BY business_key::int"));
@@ -100,23 +102,14 @@ namespace Workflow.Tests
         }
 
         [Fact]
-        public void DeleteTablesWithPrefixDropsTheFatTablesThatNoForeignKeyHolds()
+        public void DeleteTablesWithPrefixDropsTheFatTablesAndTheirForeignKeys()
         {
             using var transaction = Begin(out var connection);
             using (connection)
             {
                 const string fatTables = "SELECT count(*) FROM information_schema.tables WHERE table_schema = 'public' AND table_name LIKE 'fat\\_%'";
-                connection.Execute("SAVEPOINT held");
-                var error = Assert.Throws<PostgresException>(() => connection.Execute("SELECT delete_tables_with_prefix()"));
-                Assert.Equal(PostgresErrorCodes.DependentObjectsStillExist, error.SqlState);
-                connection.Execute("ROLLBACK TO SAVEPOINT held");
                 Assert.Equal(13, connection.ExecuteScalar<int>(fatTables));
 
-                connection.Execute(
-                    @"DO $$ DECLARE c record; BEGIN
-                        FOR c IN SELECT conname, conrelid::regclass AS tab FROM pg_constraint WHERE contype = 'f' AND conrelid::regclass::text LIKE 'fat\_%' LOOP
-                          EXECUTE format('ALTER TABLE %s DROP CONSTRAINT %I', c.tab, c.conname);
-                        END LOOP; END $$");
                 connection.Execute("SELECT delete_tables_with_prefix()");
 
                 Assert.Equal(0, connection.ExecuteScalar<int>(fatTables));

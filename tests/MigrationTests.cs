@@ -50,6 +50,10 @@ namespace Workflow.Tests
                 "SELECT identity_generation FROM information_schema.columns WHERE table_name = 'fat_finger_categories' AND column_name = 'FingerCategoryId'"
                 + " UNION ALL SELECT column_default FROM information_schema.columns WHERE table_name = 'fat_process_node' AND column_name = 'is_paused'"
                 + " UNION ALL SELECT is_nullable FROM information_schema.columns WHERE table_name = 'fat_finger_area_project' AND column_name = 'ERPInquiryFormCode'"));
+            // A top-level employee is inserted without a superior.
+            connection.Execute(
+                @"INSERT INTO fat_job_title (name) VALUES ('lead'); INSERT INTO fat_skills_level (name) VALUES ('senior');
+                  INSERT INTO fat_employee (name, job_title_id, user_level) SELECT 'head', j.id, s.id FROM fat_job_title j, fat_skills_level s");
             Assert.Equal(new[] { "采购件型号ID（主键）", "指纹领域工 节点表" }, connection.Query<string>(
                 "SELECT col_description('fat_finger_categories'::regclass, 1) UNION ALL SELECT obj_description('fat_process_node'::regclass, 'pg_class')"));
             Assert.Equal(4, connection.ExecuteScalar<int>(

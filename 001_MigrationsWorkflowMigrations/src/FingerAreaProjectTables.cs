@@ -188,9 +188,9 @@ namespace Migrations.Workflow.Migrations
 
 
 
-            // Employee table tying a base user to a job title, a skill level and a superior. All
-            // three links are required ints with Restrict, so the referenced job title and skill
-            // level rows must be present first.
+            // Employee table tying a base user to a job title, a skill level and a superior. The
+            // job title and skill level links are required ints with Restrict, so the referenced
+            // rows must be present first.
             migrationBuilder.CreateTable("fat_employee",
                builder => builder.Property<int>("id").ValueGeneratedOnAdd().UseIdentityColumn(),
                builder =>
@@ -200,8 +200,8 @@ namespace Migrations.Workflow.Migrations
                    builder.Property<string>("code").HasMaxLength(50);
                    builder.Property<string>("name").HasMaxLength(50);
                    builder.Property<string>("description").HasMaxLength(200);
-                   // super_id is required, so a row cannot be saved without a superior id.
-                   builder.Property<int>("super_id").HasComment("上级表ID");
+                   // super_id is nullable, so a top-level employee is saved without a superior id.
+                   builder.Property<int?>("super_id").HasComment("上级表ID");
                    builder.Property<int>("job_title_id").HasComment("职称表ID");
                    builder.Property<int>("user_level").HasComment("技能等级表ID");
                },
@@ -257,9 +257,7 @@ namespace Migrations.Workflow.Migrations
                 principalColumn: "id",
                 onDelete: ReferentialAction.Restrict);
 
-            // Self-reference on a non-nullable column: every employee, including the first one
-            // inserted, must point at an existing fat_employee row, which for the first row can
-            // only be itself.
+            // Self-reference: an employee's superior, when given, must be an existing fat_employee row.
             migrationBuilder.AddForeignKey("fk_fat_employee_employee",
                 table: "fat_employee",
                 column: "super_id",
@@ -588,10 +586,9 @@ namespace Migrations.Workflow.Migrations
 
             // Creates delete_tables_with_prefix(), which drops every table in the public schema
             // whose name matches LIKE 'fat_%'. In LIKE the underscore matches any single
-            // character, so the match is "fat" followed by at least one more character. Without
-            // CASCADE, a DROP fails while another table's foreign key still references that table,
-            // and the first failure aborts the whole function. The loop goes in information_schema
-            // order, not dependency order.
+            // character, so the match is "fat" followed by at least one more character. The loop
+            // goes in information_schema order, not dependency order, so CASCADE drops the foreign
+            // keys that still reference a table along with it.
             var RGN_index_SqlQuery = migrationBuilder.Sql($@"CREATE OR REPLACE FUNCTION delete_tables_with_prefix() RETURNS void AS $$
 DECLARE
     rec RECORD;
@@ -602,7 +599,7 @@ BEGIN
         WHERE table_schema = 'public' 
           AND table_name LIKE 'fat_%' 
     LOOP
-        EXECUTE 'DROP TABLE IF EXISTS ' || rec.table_name || ';';
+        EXECUTE 'DROP TABLE IF EXISTS ' || rec.table_name || ' CASCADE;';
     END LOOP;
 END;
 $$ LANGUAGE plpgsql;");
@@ -625,7 +622,7 @@ BEGIN
         WHERE ns.status = 1 
           AND ns.active = true
           AND (
-              (ns.should_notify_immediately = true AND ns.push_frequency_id = 1)
+              (ns.should_notify_immediately = true AND ns.push_frequency_id = 1 AND ns.last_evaluation_time IS NULL)
               OR 
               (ns.should_notify_immediately = false AND 
                (ns.next_notification_date IS NULL OR ns.next_notification_date <= execution_time))
@@ -703,9 +700,9 @@ $$ LANGUAGE plpgsql;");
             // p_current_date unchanged, so the schedule is due again on the next run. Daily (2):
             // the cast to DATE drops the time of day in the session time zone, so the result is
             // the next day plus the stored time of day. Weekly (3): DOW runs 0 for Sunday to 6 for
-            // Saturday. A Wednesday (DOW 3) with day_of_week 1 gives (3 - 1 + 1) % 7 = 3, so the
-            // result is 7 - 3 = 4 days ahead. PostgreSQL's % keeps the sign of the dividend, so a
-            // Sunday (DOW 0) with day_of_week 0 gives -1 and lands 8 days ahead. Monthly (4): the
+            // Saturday. A Wednesday (DOW 3) with day_of_week 1 gives (3 - 1 + 7) % 7 = 2, so the
+            // result is 7 - 2 = 5 days ahead, the next Monday; the same weekday lands 7 days
+            // ahead. Monthly (4): the
             // start of the next month plus (day_of_week - 1) days. From the 15th with day_of_week
             // 10, the result is the 10th of the next month; a value past the month's length spills
             // into the month after. If no schedule has p_schedule_id, every variable stays null;
@@ -738,7 +735,7 @@ BEGIN
         WHEN 3 THEN -- 每周推送
             -- 计算下周的周几
             v_next_date := (p_current_date::DATE + INTERVAL '7 day' - 
-                           ((EXTRACT(DOW FROM p_current_date) - 1 + v_day_of_week) % 7 || ' day')::INTERVAL) 
+                           ((EXTRACT(DOW FROM p_current_date) - v_day_of_week + 7) % 7 || ' day')::INTERVAL) 
                            + v_execution_time;
         WHEN 4 THEN -- 每月推送
             v_next_date := (DATE_TRUNC('month', p_current_date) + INTERVAL '1 month' + 

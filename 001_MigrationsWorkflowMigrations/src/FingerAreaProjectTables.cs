@@ -702,10 +702,9 @@ $$ LANGUAGE plpgsql;");
             // the next day plus the stored time of day. Weekly (3): DOW runs 0 for Sunday to 6 for
             // Saturday. A Wednesday (DOW 3) with day_of_week 1 gives (3 - 1 + 7) % 7 = 2, so the
             // result is 7 - 2 = 5 days ahead, the next Monday; the same weekday lands 7 days
-            // ahead. Monthly (4): the
-            // start of the next month plus (day_of_week - 1) days. From the 15th with day_of_week
-            // 10, the result is the 10th of the next month; a value past the month's length spills
-            // into the month after. If no schedule has p_schedule_id, every variable stays null;
+            // ahead. Monthly (4): the start of the next month plus (day_of_week - 1) days. From
+            // the 15th with day_of_week 10, the result is the 10th of the next month; a value past
+            // the month's length spills into the month after. If no schedule has p_schedule_id, every variable stays null;
             // CASE on a null frequency takes the ELSE branch, so the result is p_current_date.
             var RGN_function_SqlQuery= migrationBuilder.Sql(@"
 CREATE OR REPLACE FUNCTION calculate_next_notification_date(

@@ -145,7 +145,7 @@ namespace Migrations.Workflow.Migrations
                    // lists 0, 1 and 2 as the meanings.
                    builder.Property<int>("project_stage").HasComment("活动阶段（0-未开始，1-进行中，2-已完成，建议枚举管理）");
                    builder.Property<bool>("is_overtime").HasDefaultValue(false).HasComment("是否有超时（0-无超时，1-有超时）");
-                   builder.Property<int>("overtime_hours").HasDefaultValue(0).HasComment("总超期时长（单位：小时）"); ;
+                   builder.Property<int>("overtime_hours").HasDefaultValue(0).HasComment("总超期时长（单位：小时）");
                    builder.Property<int>("fat_finger_area_project_id").HasComment("指纹领域项目表 id");
                },
                builder =>

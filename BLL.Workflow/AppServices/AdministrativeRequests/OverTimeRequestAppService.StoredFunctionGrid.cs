@@ -42,8 +42,7 @@ namespace BLL.Workflow.AppServices.AdministrativeRequests
                   model.PageSize,
                   inEpsOrBackToThisEpsBefore: model.SearchModel.InEpsOrBackToThisEpsBefore);
 
-            PagingResult<OverTimeRequestGridDto> result = new PagingResult<OverTimeRequestGridDto>(queryResult, totalCount);
-            return result;
+            return new PagingResult<OverTimeRequestGridDto>(queryResult, totalCount);
         }
     }
 }

@@ -58,7 +58,7 @@ namespace BLL.Workflow.AppServices.AdministrativeRequests
                         : r.Employee.FirstName + " " + r.Employee.LastName,
                 ExecutorFullName = r.RequestIssueArchives.Any(o => o.IsLast)
                     ? _context.Employees.Where(e => r.RequestIssueArchives.Any(o => o.IsLast && o.ExecuteEmployeeId == e.EmployeeId)).Select(o => o.FirstName + " " + o.LastName).FirstOrDefault()
-                    : (string)null,
+                    : null,
                 RequestStatusName = r.RequestStatus.RequestStatusName,
                 CancellationNecessityTypeName = r.CancellationNecessityType.CancellationNecessityTypeName,
                 CompaniesProcessName = r.CompaniesProcess.CompaniesProcessName,

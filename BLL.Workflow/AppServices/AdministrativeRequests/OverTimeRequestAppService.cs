@@ -22,13 +22,13 @@ namespace BLL.Workflow.AppServices.AdministrativeRequests
     public partial class OverTimeRequestAppService : WFCommonRequestFunctions, IOverTimeRequestAppService, ILogData, ISendMailData
     {
         private readonly IOverTimeRequestRepository _overTimeRequestRepository;
-        private readonly IQueryable<Request> request;
+        private readonly IQueryable<Request> _requests;
 
         public OverTimeRequestAppService(WorkflowContext context, IOverTimeRequestRepository overTimeRequestRepository, int userId, string userLang)
             : base(context, userId, userLang)
         {
             _overTimeRequestRepository = overTimeRequestRepository;
-            request = context.Requests;
+            _requests = context.Requests;
         }
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace BLL.Workflow.AppServices.AdministrativeRequests
             var pagingCriteria = new PagingCriteria<RequestSearchDto>(search);
 
             //فِرآیِند صِفِحهبِنْدیِ نِتایِجِ جِسِتوجِو و نِمایِشِ آنِهِا
-            return await request.AsNoTracking().GetPaginationOutPutAsync(pagingCriteria, r => new OverTimeRequestGridDto
+            return await _requests.AsNoTracking().GetPaginationOutPutAsync(pagingCriteria, r => new OverTimeRequestGridDto
             {
                 TrackingNo = r.TrackingNo,
                 RequestTypeName = r.RequestType.RequestTypeName,

@@ -42,11 +42,11 @@ namespace BLL.Workflow.AppServices.AdministrativeRequests
         /// </summary>
         public async Task<PagingResult<OverTimeRequestGridDto>> GetAllForGrid(RequestSearchDto search, byte displayUserName = 0)
         {
-            //بناءِ الگوِیِ صِفِحهبِنْدیِ بِرِ اساسِ پارامترهِایِ ورودیِ کِهِ از صِفِحهِ 
-            //ِارسالِ شدِهِ اسِتِ
+            //بناء الگوی صفحهبندی بر اساس پارامترهای ورودی که از صفحه 
+            //ارسال شده است
             var pagingCriteria = new PagingCriteria<RequestSearchDto>(search);
 
-            //فِرآیِند صِفِحهبِنْدیِ نِتایِجِ جِسِتوجِو و نِمایِشِ آنِهِا
+            //فرآیند صفحهبندی نتایج جستوجو و نمایش آنها
             return await _requests.AsNoTracking().GetPaginationOutPutAsync(pagingCriteria, r => new OverTimeRequestGridDto
             {
                 TrackingNo = r.TrackingNo,
